@@ -100,7 +100,8 @@ namespace FontFilePreviewImageGenerator
             if (showProgressBar)
             {
                 processer?.SetLog("finished", 1.0f);
-                processer.MouseDoubleClick += Processer_MouseDoubleClick;
+                if (processer != null)
+                    processer.MouseDoubleClick += Processer_MouseDoubleClick;
             }
         }
 
@@ -175,7 +176,7 @@ namespace FontFilePreviewImageGenerator
 
             try
             {
-                using var col = new PrivateFontCollection();
+                var col = new PrivateFontCollection();
 
                 col.AddFontFile(fontPath);
                 var family = col.Families[0];

@@ -91,7 +91,7 @@ namespace FontFilePreviewImageGenerator
                 return -20;
             }
 
-            var family = privateFontCollection.Families[0];
+            var family = privateFontCollection.Families.FirstOrDefault();
             if (family == null)
                 return -17;
 

@@ -12,6 +12,7 @@ public class DatabaseUpdateLoger
         if (UpdateDatabaseSetting.showProgress)
         {
             var showProgress = new FontFilePreviewImageGenerator.ProcessDisplayer();
+            handler = showProgress.SetLog;
 
             var t = new System.Threading.Thread(() =>
             {
