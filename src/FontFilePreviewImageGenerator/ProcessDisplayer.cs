@@ -34,7 +34,7 @@ namespace FontFilePreviewImageGenerator
             }
 
             logLabel.Text = log;
-            progressBar.Value = (int)(System.Math.Max(0, System.Math.Min(1, progress)) * 100);
+            progressBar.Value = (int)(progress * 100);
         }
     }
 }
