@@ -63,6 +63,7 @@ namespace FontFilePreviewImageGenerator.Tests
         {
             Assert.Equal(new[] { XmlLanguageTag.zh_cn, XmlLanguageTag.en_us }, FontFamilyHelper.GetTags("zh-CN|en-US|xx-yy"));
             Assert.Empty(FontFamilyHelper.GetTags(""));
+            Assert.Equal("zh-cn", XmlLanguageTag.zh_cn.ToLanguageTagString());
         }
     }
 }

@@ -26,7 +26,7 @@ public static class XmlLanguageHelper
     /// </summary>
     /// <param name="tag">标记</param>
     /// <returns></returns>
-    public static string ToString(this XmlLanguageTag tag)
+    public static string ToLanguageTagString(this XmlLanguageTag tag)
     {
         return tag.ToString().Replace('_', '-');
     }
