@@ -27,8 +27,8 @@ namespace FontFilePreviewImageGenerator
 
             if (args.Length == 1)
             {
-                string str;
-                if ((str = args[0]).EndsWith(".json"))
+                var str = args[0];
+                if (str.EndsWith(".json"))
                     return HandleJsonConfigs(str);
                 if (str.Contains('|'))
                 {
@@ -50,9 +50,7 @@ namespace FontFilePreviewImageGenerator
         private static int HandleMultipleArgs(string[] args)
         {
             var lst = new List<string>(args);
-            var cfgs = new List<string>()
-            {
-            };
+            var cfgs = new List<string>();
             var parms = new List<string>();
             var files = new List<string>();
 
