@@ -20,7 +20,7 @@ namespace FontFilePreviewImageGenerator
                 set;
             }
 
-            public win32Window(IntPtr ptr) : base()
+            public win32Window(IntPtr ptr)
             {
                 Handle = ptr;
             }
@@ -29,7 +29,7 @@ namespace FontFilePreviewImageGenerator
 
         #region Fields
 
-        private const string n_SaveDir1 = "savelocation";
+        private const string n_SaveLocation = "savelocation";
 
         private const string n_SaveDir = "sdir";
 
@@ -207,8 +207,8 @@ namespace FontFilePreviewImageGenerator
 				return;
 			}
 
-            win32Window ptr = new win32Window(win32Handle);
-            processer.ShowDialog(ptr);
+            win32Window owner = new win32Window(win32Handle);
+            processer.ShowDialog(owner);
         }
         #endregion
 
@@ -245,7 +245,7 @@ namespace FontFilePreviewImageGenerator
             {
                 switch (n.Key)
                 {
-                    case n_SaveDir1:
+                    case n_SaveLocation:
                     case n_SaveDir:
                         saveFolder = n.Value;
                         if (saveFolder.StartsWith("\"") || saveFolder.EndsWith("\""))
@@ -264,14 +264,14 @@ namespace FontFilePreviewImageGenerator
             if (string.IsNullOrEmpty(value))
 				return;
 
-			if (bool.TryParse(value, out var ret))
+			if (bool.TryParse(value, out var boolValue))
             {
-                showProgressBar = ret;
+                showProgressBar = boolValue;
                 return;
             }
 
-            if (int.TryParse(value, out var ret1))
-                showProgressBar = ret1 > 0;
+            if (int.TryParse(value, out var intValue))
+                showProgressBar = intValue > 0;
         }
     }
 }
