@@ -42,8 +42,8 @@ public static class DatabaseUpdate
                 {
                     try
                     {
-                        var lsit = JsonMapper.ToObject<List<string>>(File.ReadAllText(path));
-                        fontPaths.AddRange(lsit);
+                        var list = JsonMapper.ToObject<List<string>>(File.ReadAllText(path));
+                        fontPaths.AddRange(list);
                         File.Delete(path);
                     }
                     catch { }
@@ -105,7 +105,7 @@ public static class DatabaseUpdate
 
             string log = $"处理中：{item}";
 
-            float p = (index) / len;
+            float p = index / len;
             DatabaseUpdateLoger.SetLog(log, p);
             index++;
             //每处理完一项，更新一次进度条
@@ -147,7 +147,7 @@ public static class DatabaseUpdate
                     var data = mem.ToArray();
                     //将图片保存到临时地址中，稍后进行添加
                     string fname = Path.GetTempFileName();
-                    var item2 = new SystemWindowsFontDetailsString()
+                    var details = new SystemWindowsFontDetailsString()
                     {
                         FontFamilyName = fontFamily.Name,
                         fontHash = GetHashFromFile(item),
@@ -158,7 +158,7 @@ public static class DatabaseUpdate
                         originPath = item
                     };
                     File.WriteAllBytes(fname, data);
-                    creater.items.Add(item2);
+                    creater.items.Add(details);
                 }
 
             }
@@ -179,7 +179,7 @@ public static class DatabaseUpdate
     /// </summary>
     /// <param name="family"></param>
     /// <param name="characterToCheck"></param>
-    private static void test(System.Windows.Media.FontFamily family, char characterToCheck)
+    private static void TestCharacterSupport(System.Windows.Media.FontFamily family, char characterToCheck)
     {
         string name = string.Empty;
         int c = 0;

@@ -24,9 +24,7 @@ public class DatabaseUpdateFolder
             return GenFilesThumbnailDetails(folders);
         }
 
-        {
-            return 0;
-        }
+        return 0;
     }
 
     private static int GenFilesThumbnailDetails(List<string> folders)
@@ -88,8 +86,8 @@ public class DatabaseUpdateFolder
         {
             foreach (var folder in folders)
             {
-                var lsign = FontFamilyHelper.ListFontFamilyMediaInfos(folder);
-                mediaInfos.AddRange(lsign);
+                var infos = FontFamilyHelper.ListFontFamilyMediaInfos(folder);
+                mediaInfos.AddRange(infos);
             }
             string json = JsonMapper.ToJson(mediaInfos);
             try
