@@ -6,11 +6,11 @@ namespace Evravel
 {
     public static class FontFamilyHelper
     {
-        public static List<FontFamilyMediaInfo> ListFontFamilyMediaInfos(string dirctory)
+        public static List<FontFamilyMediaInfo> ListFontFamilyMediaInfos(string directory)
         {
-            var fFamilys = Fonts.GetFontFamilies(dirctory);
+            var families = Fonts.GetFontFamilies(directory);
             var result = new List<FontFamilyMediaInfo>();
-            foreach (var family in fFamilys)
+            foreach (var family in families)
             {
                 var f = new FontFamilyMediaInfo();
                 f.Source = family.Source;
@@ -78,9 +78,9 @@ namespace Evravel
 
         public static List<FontFamilyMediaInfo> ListFamilies(string path)
         {
-            var fFamilys = Fonts.GetFontFamilies(path);
+            var families = Fonts.GetFontFamilies(path);
             var result = new List<FontFamilyMediaInfo>();
-            foreach (var g in fFamilys)
+            foreach (var g in families)
             {
                 var f = new FontFamilyMediaInfo();
                 foreach (var name in g.FamilyNames)
